@@ -1,0 +1,7 @@
+namespace King.Gateway.CloudIntegration
+{
+    public class MonitorSettings
+    {
+        public bool DetailedExceptions { get; set; }
+    }
+}

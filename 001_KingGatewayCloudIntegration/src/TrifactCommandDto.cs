@@ -1,0 +1,21 @@
+using Newtonsoft.Json;
+
+namespace King.Gateway.CloudIntegration
+{
+    public class TrifactCommandDto
+    {
+        public const string LoadApiSet = "LoadApiSet";
+        public const string ReLoadAllApiSets = "ReLoadAllApiSets";
+
+        public string Code { get; set; }
+
+        [JsonProperty(TypeNameHandling = TypeNameHandling.Auto)]
+        public TrifactCommandParameters Parameters { get; set; }
+
+        public string ApiSetId { get; set; }
+
+    }
+
+    public abstract class TrifactCommandParameters
+    { }
+}

@@ -1,0 +1,8 @@
+namespace King.Gateway.CloudContracts.King5Commands;
+
+/// <summary>
+/// Carries no fields; it only fills the statistics type argument of ReplyBase.
+/// </summary>
+public class FetchParametersFromStoredProcedureStatistics : ConnectorStatistics
+{
+}

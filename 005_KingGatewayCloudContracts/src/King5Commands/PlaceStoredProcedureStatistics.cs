@@ -1,0 +1,4 @@
+namespace King.Gateway.CloudContracts.King5Commands
+{
+    public class PlaceStoredProcedureStatistics : ConnectorStatistics { }
+}
