@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using King.Gateway.CloudIntegration.Extensions;
 using King.Gateway.CloudIntegration.Processing;
 using Newtonsoft.Json;
-using King.Gateway.CloudContracts.SocketFrames;
+using static King.Gateway.CloudContracts.SocketFrames;
 
 namespace King.Gateway.CloudIntegration.Protocols
 {

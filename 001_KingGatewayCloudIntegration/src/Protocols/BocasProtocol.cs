@@ -3,7 +3,7 @@ using System.Net.WebSockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using King.Gateway.CloudContracts.SocketFrames;
+using static King.Gateway.CloudContracts.SocketFrames;
 
 namespace King.Gateway.CloudIntegration.Protocols
 {

@@ -1,4 +1,4 @@
-using King.Gateway.CloudContracts.SocketFrames;
+using static King.Gateway.CloudContracts.SocketFrames;
 using System;
 using System.Runtime.Serialization;
 

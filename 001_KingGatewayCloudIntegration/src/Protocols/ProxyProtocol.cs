@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Net.WebSockets;
 using System.Threading;
 using System.Threading.Tasks;
-using King.Gateway.CloudContracts.SocketFrames;
+using static King.Gateway.CloudContracts.SocketFrames;
 using King.Gateway.CloudIntegration.Exceptions;
 using Newtonsoft.Json;
 

@@ -1,0 +1,6 @@
+namespace King.Gateway.CloudContracts.BocasCommands
+{
+    public enum ResultType
+    {
+    }
+}

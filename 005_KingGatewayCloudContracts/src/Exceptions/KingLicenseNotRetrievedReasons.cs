@@ -1,0 +1,6 @@
+namespace King.Gateway.CloudContracts.Exceptions
+{
+    public enum KingLicenseNotRetrievedReasons
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace King.Gateway.CloudContracts.King5Commands
+{
+    public enum ParameterRole
+    {
+        NotDefined
+    }
+}

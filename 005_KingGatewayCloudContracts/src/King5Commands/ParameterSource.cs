@@ -1,0 +1,6 @@
+namespace King.Gateway.CloudContracts.King5Commands
+{
+    public enum ParameterSource
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace King.Gateway.CloudContracts.Models
+{
+    /// <summary>
+    /// Converts a ReleaseRange from and to its text (AsText, not the bracketed ToString), so
+    /// Json.NET writes it as a plain string.
+    /// </summary>
+    public class ReleaseRangeConverters : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+            => sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+            => destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+            => value is string text ? new ReleaseRange(text) : base.ConvertFrom(context, culture, value);
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+            => destinationType == typeof(string) && value is ReleaseRange releaseRange
+                ? releaseRange.AsText
+                : base.ConvertTo(context, culture, value, destinationType);
+    }
+}
