@@ -35,7 +35,7 @@ public sealed class CloudIntegrationTests : IDisposable
         _gatewaySocket = WebSocket.CreateFromStream(_client.GetStream(), false, null, Timeout.InfiniteTimeSpan);
         _agent = new ProxyProtocol(WebSocket.CreateFromStream(_server.GetStream(), true, null, Timeout.InfiniteTimeSpan), _stopping.Token, 30);
         _agent.Register<Ping, Pong>(ping => ping.Info == "fail" ? throw new InvalidOperationException("handler failed") : new Pong { Info = ping.Info });
-        _gateway = new BocasProtocol(_gatewaySocket, CancellationToken.None, 1);
+        _gateway = new BocasProtocol(_gatewaySocket, CancellationToken.None, 30);
     }
 
     public void Dispose()
@@ -104,6 +104,7 @@ public sealed class CloudIntegrationTests : IDisposable
     [Fact]
     public async Task A_reply_that_does_not_arrive_in_time_times_out()
     {
+        _gateway.ReplyMustArriveInNumberOfSeconds = 1;
         await Assert.ThrowsAsync<TaskTimedOutException>(() => _gateway.Receive<Pong>(true));
     }
 
