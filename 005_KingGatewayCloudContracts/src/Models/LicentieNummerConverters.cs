@@ -1,26 +1,12 @@
-using System;
-using System.ComponentModel;
-using System.Globalization;
-
 namespace King.Gateway.CloudContracts.Models
 {
     /// <summary>
-    /// Converts a LicentieNummer from and to its text, so Json.NET writes it as a plain string.
+    /// Reads through the checking constructor, so an invalid licence number fails as it does.
     /// </summary>
-    public class LicentieNummerConverters : TypeConverter
+    public class LicentieNummerConverters : TextTypeConverter<LicentieNummer>
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
-            => sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        protected override LicentieNummer FromText(string text) => new LicentieNummer(text);
 
-        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
-            => destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
-
-        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
-            => value is string text ? new LicentieNummer(text) : base.ConvertFrom(context, culture, value);
-
-        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-            => destinationType == typeof(string) && value is LicentieNummer licentieNummer
-                ? licentieNummer.ToString()
-                : base.ConvertTo(context, culture, value, destinationType);
+        protected override string ToText(LicentieNummer value) => value.ToString();
     }
 }

@@ -1,27 +1,12 @@
-using System;
-using System.ComponentModel;
-using System.Globalization;
-
 namespace King.Gateway.CloudContracts.Models
 {
     /// <summary>
-    /// Converts a ReleaseRange from and to its text (AsText, not the bracketed ToString), so
-    /// Json.NET writes it as a plain string.
+    /// Writes AsText, not the bracketed ToString.
     /// </summary>
-    public class ReleaseRangeConverters : TypeConverter
+    public class ReleaseRangeConverters : TextTypeConverter<ReleaseRange>
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
-            => sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        protected override ReleaseRange FromText(string text) => new ReleaseRange(text);
 
-        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
-            => destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
-
-        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
-            => value is string text ? new ReleaseRange(text) : base.ConvertFrom(context, culture, value);
-
-        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-            => destinationType == typeof(string) && value is ReleaseRange releaseRange
-                ? releaseRange.AsText
-                : base.ConvertTo(context, culture, value, destinationType);
+        protected override string ToText(ReleaseRange value) => value.AsText;
     }
 }
