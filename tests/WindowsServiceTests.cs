@@ -52,6 +52,18 @@ public class WindowsServiceTests
 
         public string Errors { get { lock (_errors) return _errors.ToString(); } }
 
+        public Match WaitFor(string pattern)
+        {
+            Match found = Match.Empty;
+            for (var i = 0; i < 300 && !found.Success; i++)
+            {
+                Thread.Sleep(100);
+                found = Regex.Match(Errors, pattern);
+            }
+            Assert.True(found.Success, Errors);
+            return found;
+        }
+
         public int WaitForExit()
         {
             Assert.True(Process.WaitForExit(60_000), "The service did not end. " + Errors);
@@ -104,13 +116,7 @@ public class WindowsServiceTests
     public void Stopping_the_service_sends_the_agent_ctrl_c()
     {
         using var service = new Service().Start();
-        Match started = Match.Empty;
-        for (var i = 0; i < 300 && !started.Success; i++)
-        {
-            Thread.Sleep(100);
-            started = Regex.Match(service.Errors, @"KING Connector has started with PID ID (\d+)");
-        }
-        Assert.True(started.Success, service.Errors);
+        var started = service.WaitFor(@"KING Connector has started with PID ID (\d+)");
         var agent = Process.GetProcessById(int.Parse(started.Groups[1].Value));
 
         Assert.Equal(0, kill(service.Process.Id, 15));
@@ -118,6 +124,28 @@ public class WindowsServiceTests
         Assert.Equal(0, service.WaitForExit());
         Assert.True(agent.WaitForExit(1000));
         Assert.Contains("KING Connector ended, exitcode: 0", service.Errors);
+    }
+
+    [Fact]
+    public void A_stop_during_the_pause_before_a_relaunch_starts_no_new_agent()
+    {
+        using var service = new Service("2").Start();
+        service.WaitFor("KING Connector ended, exitcode: 2");
+
+        Assert.Equal(0, kill(service.Process.Id, 15));
+
+        Assert.Equal(0, service.WaitForExit());
+        Assert.Single(service.AgentStarts);
+    }
+
+    [Fact]
+    public void An_agent_that_writes_more_than_a_pipe_holds_still_ends()
+    {
+        using var service = new Service("0");
+        File.WriteAllText(Path.Combine(service.Dir, "connector-output"), new string('x', 1 << 20));
+        service.Start();
+
+        Assert.Equal(0, service.WaitForExit());
     }
 
     [Fact]

@@ -89,6 +89,10 @@ namespace King.Connector.WindowsService.AgentService
                         {
                             ConnectorProcess = CreateConnectorProcess();
                             ConnectorProcess.Start();
+                            // Reads the redirected output and drops it, so a full pipe never
+                            // blocks the agent.
+                            ConnectorProcess.BeginOutputReadLine();
+                            ConnectorProcess.BeginErrorReadLine();
                         }
 
                         _logger.LogInformation("KING Connector has started with PID ID {pid}", ConnectorProcess.Id);
@@ -172,22 +176,25 @@ namespace King.Connector.WindowsService.AgentService
         {
             _logger.LogInformation("CancellationToken is triggered.");
 
-            if (ConnectorProcess != null && !ConnectorProcess.HasExited)
+            lock (ServiceLock)
             {
-                _logger.LogInformation("Trying to gracefully stop KING Connector");
-
-                // Set before the signal, so the agent's exit is not taken as a reason to relaunch
-                // it.
+                // Set before the signal, and also when no agent runs, so neither the agent's exit
+                // nor the end of the 5 second pause is taken as a reason to relaunch it.
                 Stopping = true;
 
-                SendCtrlSignalToConnectorProcess(CTRL_C_EVENT);
+                if (ConnectorProcess != null && !ConnectorProcess.HasExited)
+                {
+                    _logger.LogInformation("Trying to gracefully stop KING Connector");
+
+                    SendCtrlSignalToConnectorProcess(CTRL_C_EVENT);
+                }
             }
 
             _logger.LogInformation("Trying to gracefully shut down ConnectorServiceHostedService");
         }
 
         /// <summary>
-        /// Any exception is only written to the console and never reaches the caller.
+        /// Any exception is only logged and never reaches the caller.
         /// </summary>
         private void SendCtrlSignalToConnectorProcess(uint signal)
         {
@@ -226,7 +233,7 @@ namespace King.Connector.WindowsService.AgentService
             }
             catch (Exception E)
             {
-                Console.WriteLine(E.ToString());
+                _logger.LogError(E, "Stopping KING Connector failed");
             }
         }
 
