@@ -94,7 +94,8 @@ public class FilterParserTests
     public void Constants_and_fields()
     {
         Assert.Equal("(A = 7)", Sql("a eq 7").Sql);
-        Assert.Equal("(A = 1.23)", Sql("a eq 1.234").Sql);
+        Assert.Equal("(A = 1.234)", Sql("a eq 1.234").Sql);
+        Assert.Equal("(A = 0.0001)", Sql("a eq 0.0001").Sql);
         Assert.Equal("(A = -3)", Sql("a eq -3").Sql);
         Assert.Equal("((A = true) or (B = false))", Sql("a eq true or b eq false").Sql);
         Assert.Equal("( = 1)", Sql("unknown eq 1").Sql);
@@ -107,6 +108,7 @@ public class FilterParserTests
     [InlineData("a = 1", "unexpected unrecognized `=`")]
     [InlineData("a eq 'x'", "unexpected unrecognized `'`")]
     [InlineData("a eq", "unexpected end of input")]
+    [InlineData("a eq \"Jan", "unexpected end of input, expected `\"`")]
     [InlineData("", "unexpected end of input")]
     public void Errors_make_TryParse_fail(string filter, string error)
     {

@@ -13,12 +13,13 @@ internal record NumericConstantExpression(decimal Value) : IExpression
     }
 
     /// <summary>
-    /// Whole numbers print without decimals, for example 5 becomes "5". Others are rounded to two
-    /// places with invariant culture, for example 1.234 becomes "1.23".
+    /// Whole numbers print without decimals, for example 5 becomes "5". Others print with at least
+    /// two places and all their digits, with invariant culture, for example 1.5 becomes "1.50" and
+    /// 1.234 stays "1.234".
     /// </summary>
     public string SqlFragment => Value % 1 == 0
         ? Value.ToString("0", CultureInfo.InvariantCulture)
-        : Value.ToString("0.00", CultureInfo.InvariantCulture);
+        : Value.ToString("0.00##########################", CultureInfo.InvariantCulture);
 }
 
 // --

@@ -320,8 +320,14 @@ namespace ApiQuery.Core.FilterParser
         {
 
             // The tokenizer is one static instance shared by every call.
-            TokenList<FilterToken> tokens = _tokenizer.Tokenize(input);
-            TokenListParserResult<FilterToken, IExpression> lambda = Lambda.TryParse(tokens);
+            Result<TokenList<FilterToken>> tokens = _tokenizer.TryTokenize(input);
+            if (!tokens.HasValue)
+            {
+                expr = null;
+                error = tokens.ToString();
+                return false;
+            }
+            TokenListParserResult<FilterToken, IExpression> lambda = Lambda.TryParse(tokens.Value);
 
             if (lambda.HasValue)
             {

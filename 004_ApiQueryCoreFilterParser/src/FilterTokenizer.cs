@@ -10,7 +10,7 @@ namespace ApiQuery.Core.FilterParser;
 
 /// <summary>
 /// Splits filter text into Superpower tokens and emits Unrecognized tokens rather than failing, so
-/// the parser can report the position of a bad character.
+/// the parser can report the position of a bad character. Only a string with no closing quote fails.
 /// </summary>
 public class FilterTokenizer : Tokenizer<FilterToken>
 {
@@ -118,12 +118,23 @@ public class FilterTokenizer : Tokenizer<FilterToken>
                 // The token span includes the surrounding quotes, which TextConstantExpression
                 // later strips.
                 var quoted = QuotedString.SqlStyle(next.Location);
+                // A string with no closing quote ends the token list with the failure.
+                if (!quoted.HasValue)
+                {
+                    yield return Result.CastEmpty<string, FilterToken>(quoted);
+                    yield break;
+                }
                 yield return Result.Value(FilterToken.QuotedString, next.Location, quoted.Remainder);
                 next = quoted.Remainder.ConsumeChar();
             }
             else if (next.Value == '"' && !_singleQuotedString)
             {
                 var quoted = QuotedString.CStyle(next.Location);
+                if (!quoted.HasValue)
+                {
+                    yield return Result.CastEmpty<string, FilterToken>(quoted);
+                    yield break;
+                }
                 yield return Result.Value(FilterToken.QuotedString, next.Location, quoted.Remainder);
                 next = quoted.Remainder.ConsumeChar();
             }
