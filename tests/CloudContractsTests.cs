@@ -159,6 +159,7 @@ public class CloudContractsTests
         var json = JObject.Parse("{ \"__HEAD\": { \"types\": [ \"A\", \"B\" ] }, \"__TAIL\": { \"numofsetnames\": 2, \"numofsets\": 1 } }");
         Assert.Null(SerializationHelpers.CheckResultNameSets(new[] { "A", "B" }, json));
         Assert.Equal("Resultset name set doesn't match. Expected [A] Found [A,B]", SerializationHelpers.CheckResultNameSets(new[] { "A" }, json));
+        Assert.Equal("Resultset name set doesn't match. Expected [A,B,C] Found [A,B]", SerializationHelpers.CheckResultNameSets(new[] { "A", "B", "C" }, json));
         Assert.Equal("Unexpected number of resultsets, expected 2, found 1", SerializationHelpers.CheckNumOfResultSets(json));
         json["__TAIL"]["numofsets"] = 2;
         Assert.Null(SerializationHelpers.CheckNumOfResultSets(json));
@@ -172,6 +173,9 @@ public class CloudContractsTests
         const string errors = "Query failed. Table not found, NativeError -141, SqlState 42W33, Source SQL Anywhere";
         Assert.Equal(errors, exception.Message);
         Assert.Equal("Error in admin: QSysteem, Errors: " + errors, exception.ToString("QSysteem"));
+
+        var remote = JsonConvert.DeserializeObject<SybaseException>(JsonConvert.SerializeObject(new SybaseException("Query failed. ", new InvalidOperationException("inner")) { Errors = { exception.Errors[0] } }));
+        Assert.Equal((errors, "inner"), (remote.Message, remote.InnerException?.Message));
 
         Assert.Equal("Can't connect to the database with name: A1", new KingDatabaseServerInaccessableException().ToString("A1"));
         Assert.Equal("Can't login with the PrilaRio user for admin: A1", new KingDatabaseServerInvalidLoginException().ToString("A1"));

@@ -62,7 +62,7 @@ namespace King.Gateway.CloudContracts
 		{
 			var foundtypes = jObject["__HEAD"]["types"].Select(c => (string)c).ToList();
 
-			var correct = true;
+			var correct = foundtypes.Count == expectednames.Length;
 			var counter = 0;
 			foreach (var type in foundtypes)
 			{

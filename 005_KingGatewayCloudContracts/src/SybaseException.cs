@@ -23,6 +23,7 @@ namespace King.Gateway.CloudContracts
         }
 
         protected SybaseException(SerializationInfo serializationInfo, StreamingContext streamingContext)
+            : base(serializationInfo, streamingContext)
         {
             _errors = (IList<SaError>)serializationInfo.GetValue("Errors", typeof(IList<SaError>));
         }

@@ -16,7 +16,7 @@ namespace King.Gateway.CloudContracts.Models
 
         /// <summary>
         /// default(LicentieNummer) has a null inner string; ToString returns an empty string for
-        /// it, while GetHashCode throws.
+        /// it, and GetHashCode 0.
         /// </summary>
         public static LicentieNummer Empty;
 
@@ -88,14 +88,14 @@ namespace King.Gateway.CloudContracts.Models
 
         public override int GetHashCode()
         {
-            return _licentieNummer.GetHashCode();
+            return _licentieNummer?.GetHashCode() ?? 0;
         }
 
         public override bool Equals(object obj)
         {
             if (obj == null) return false;
-            // An object of any other type makes the cast throw an InvalidCastException.
-            return Equals((LicentieNummer)obj);
+            // An object of any other type is not equal.
+            return obj is LicentieNummer licentieNummer && Equals(licentieNummer);
         }
 
         public bool Equals(LicentieNummer other)

@@ -26,7 +26,7 @@ namespace King.Gateway.CloudContracts.Models
                     {
                         MinimalRelease = minimalRelease;
                     }
-                    else if (string.Compare(MinimalRelease, minimalRelease) == -1)
+                    else if (string.Compare(MinimalRelease, minimalRelease) < 0)
                     {
                         MinimalRelease = minimalRelease;
                     }
@@ -37,7 +37,7 @@ namespace King.Gateway.CloudContracts.Models
                     {
                         MaximalRelease = maximalRelease;
                     }
-                    else if (string.Compare(MaximalRelease, maximalRelease) == 1)
+                    else if (string.Compare(MaximalRelease, maximalRelease) > 0)
                     {
                         MaximalRelease = maximalRelease;
                     }
