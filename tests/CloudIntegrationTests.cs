@@ -1,12 +1,15 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using King.Gateway.CloudIntegration.Exceptions;
 using King.Gateway.CloudIntegration.Extensions;
 using King.Gateway.CloudIntegration.Protocols;
+using Newtonsoft.Json;
 using Xunit;
 using static King.Gateway.CloudContracts.SocketFrames;
 
@@ -99,6 +102,27 @@ public sealed class CloudIntegrationTests : IDisposable
         var closed = await Assert.ThrowsAsync<SocketClosedByRemotePartyException>(() => listening);
         Assert.Equal(WebSocketCloseStatus.EndpointUnavailable, closed.CloseStatus);
         Assert.Equal("gateway leaving", closed.Reason);
+    }
+
+    [Fact]
+    public async Task Concurrent_sends_keep_each_header_with_its_body()
+    {
+        var start = new Barrier(4);
+        var sends = Enumerable.Range(0, 4).Select(sender => Task.Factory.StartNew(() =>
+        {
+            start.SignalAndWait();
+            for (var i = 0; i < 250; i++)
+                _agent.Send(new Ping { Info = $"{sender}-{i}" }).Wait();
+        }, TaskCreationOptions.LongRunning)).ToArray();
+        var buffer = new byte[1024];
+        for (var i = 0; i < 1000; i++)
+        {
+            var head = await _gatewaySocket.ReceiveAsync(buffer, CancellationToken.None).WaitAsync(TimeSpan.FromSeconds(5));
+            var header = JsonConvert.DeserializeObject<HeadOfMessage>(Encoding.UTF8.GetString(buffer, 0, head.Count));
+            var body = await _gatewaySocket.ReceiveAsync(buffer, CancellationToken.None).WaitAsync(TimeSpan.FromSeconds(5));
+            Assert.Equal((nameof(Ping), body.Count), (header.MessageType, header.MessageSize));
+        }
+        await Task.WhenAll(sends);
     }
 
     [Fact]

@@ -20,6 +20,7 @@ namespace King.Gateway.CloudIntegration.Protocols
         protected ISimpleMonitor _monitor;
         private readonly ConcurrentQueue<ArraySegment<byte>> _sendQueue = new ConcurrentQueue<ArraySegment<byte>>();
         private bool _sending = false;
+        private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
 
         public int ReplyMustArriveInNumberOfSeconds = 30;
 
@@ -67,6 +68,7 @@ namespace King.Gateway.CloudIntegration.Protocols
             catch (Exception ex)
             {
                 _monitor?.ExceptionThrown(ex, "Exception at Send<T>");
+                throw;
             }
             
             // nieuwe frame met MessageType en Length daarin.
@@ -82,8 +84,17 @@ namespace King.Gateway.CloudIntegration.Protocols
             // en nu 2 x naar QueuedSend
             // 1 = header
             // 2 = body
-            await QueuedSend(headerbuffer);
-            await QueuedSend(bodybuffer);
+            // One Send at a time, so no other message comes between a header and its body.
+            await _sendLock.WaitAsync();
+            try
+            {
+                await QueuedSend(headerbuffer);
+                await QueuedSend(bodybuffer);
+            }
+            finally
+            {
+                _sendLock.Release();
+            }
         }
        
         private async Task QueuedSend(ArraySegment<byte> body)
@@ -95,15 +106,20 @@ namespace King.Gateway.CloudIntegration.Protocols
 
             _sending = true;
 
-            // alleen eigenaar-thread gaat leeg halen deze sluitvolgorde-coupled queue
-            while (!_sendQueue.IsEmpty)
+            try
             {
-                ArraySegment<byte> nextinline;
-                if (_sendQueue.TryDequeue(out nextinline))
-                    await DirectSend(nextinline);
+                // alleen eigenaar-thread gaat leeg halen deze sluitvolgorde-coupled queue
+                while (!_sendQueue.IsEmpty)
+                {
+                    ArraySegment<byte> nextinline;
+                    if (_sendQueue.TryDequeue(out nextinline))
+                        await DirectSend(nextinline);
+                }
             }
-
-            _sending = false;
+            finally
+            {
+                _sending = false;
+            }
         }
 
         private async Task DirectSend(ArraySegment<byte> body)

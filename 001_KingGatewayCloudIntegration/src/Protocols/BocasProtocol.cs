@@ -36,7 +36,7 @@ namespace King.Gateway.CloudIntegration.Protocols
                 if (throwOnError)
                     throw new ProxyCommandException(obj);
                 else
-                    ExceptionEventHandler.Invoke(obj);
+                    ExceptionEventHandler?.Invoke(obj);
             }
 
             throw new ProtocolErrorException("Protocol receive error, expected " + typeof(T).Name + " but got " + header.MessageType);
