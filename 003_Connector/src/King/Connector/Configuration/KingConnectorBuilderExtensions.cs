@@ -112,8 +112,11 @@ public static class KingConnectorBuilderExtensions
         string USER_HOME_CONFIG_FILEPATH = PathToConfig();
         string machineConfigFileName = Path.GetFileName(USER_HOME_CONFIG_FILEPATH);
 
-        // The machine file is matched by file name only, compared case-sensitively.
-        var machineConfigFile = configBuilder.Build().Providers
+        // The machine file is matched by file name only, compared case-sensitively. A root built
+        // here only for this lookup is disposed at the end, so its appsettings watchers stop.
+        var builtConfiguration = configBuilder.Build();
+        using var throwawayRoot = builtConfiguration as ConfigurationRoot;
+        var machineConfigFile = builtConfiguration.Providers
             .FirstOrDefault(x => (x as JsonConfigurationProvider)?.Source.Path.Equals(machineConfigFileName) ?? false);
 
         if (machineConfigFile is JsonConfigurationProvider jsonProvider)
