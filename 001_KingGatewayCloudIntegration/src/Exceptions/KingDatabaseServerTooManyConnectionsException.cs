@@ -7,9 +7,9 @@ namespace King.Gateway.CloudIntegration.Exceptions
     [Serializable]
     public class KingDatabaseServerTooManyConnectionsException : SybaseException
     {
-        public override string ToString(string admCode)
+        public override string ToString(string adminCode)
         {
-            return "The " + admCode + " database is probably updating to a newer version.";
+            return "The " + adminCode + " database is probably updating to a newer version.";
         }
 
         public KingDatabaseServerTooManyConnectionsException()

@@ -76,7 +76,7 @@ namespace King.Gateway.CloudIntegration.Protocols
             var head = new HeadOfMessage
             {
                 MessageType = command /* Default typename */,
-                MessageSize = (int)bodybuffer.Count,
+                MessageSize = bodybuffer.Count,
             };
             var messageheader = JsonConvert.SerializeObject(head);
             var headerbuffer = new System.ArraySegment<byte>(Encoding.UTF8.GetBytes(messageheader));
@@ -194,9 +194,7 @@ namespace King.Gateway.CloudIntegration.Protocols
         protected async Task<HeadOfMessage> ReceiveHeader()
         {
             var receivedBytes = await ReceiveWatched(_headbuffer);
-            var head = JsonConvert.DeserializeObject<HeadOfMessage>(System.Text.Encoding.UTF8.GetString(_headbuffer, 0, receivedBytes));
-
-            return head;
+            return JsonConvert.DeserializeObject<HeadOfMessage>(System.Text.Encoding.UTF8.GetString(_headbuffer, 0, receivedBytes));
         }
 
         protected async Task<byte[]> ReceiveBody(HeadOfMessage header)
@@ -216,8 +214,7 @@ namespace King.Gateway.CloudIntegration.Protocols
             var content = System.Text.Encoding.UTF8.GetString(body, 0, body.Length);
             try
             {
-                var returnObject = JsonConvert.DeserializeObject<T>(content);
-                return returnObject;
+                return JsonConvert.DeserializeObject<T>(content);
             }
             catch (Exception)
             {

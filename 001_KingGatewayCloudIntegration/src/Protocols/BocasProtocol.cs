@@ -25,8 +25,7 @@ namespace King.Gateway.CloudIntegration.Protocols
             if (header.MessageType == typeof(T).Name)
             {
                 var buffer = await ReceiveBody(header);
-                var obj = Convertor<T>(buffer);
-                return obj;
+                return Convertor<T>(buffer);
             }
             else if (header.MessageType == nameof(AnswerException))
             {

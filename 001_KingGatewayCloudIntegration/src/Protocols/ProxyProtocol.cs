@@ -59,8 +59,8 @@ namespace King.Gateway.CloudIntegration.Protocols
                 HeadOfMessage header = await ReceiveHeader();
                 var buffer = await ReceiveBody(header);
 
-                if (_actions.TryGetValue(header.MessageType, out RemoteCall type))
-                    await type.AsyncCall(buffer, type);
+                if (_actions.TryGetValue(header.MessageType, out RemoteCall remoteCall))
+                    await remoteCall.AsyncCall(buffer, remoteCall);
                 else
                 {
                     // unknown command, return anyway to prevent connection getting stuck as below
