@@ -231,9 +231,9 @@ namespace King.Connector.WindowsService.AgentService
                     }
                 }
             }
-            catch (Exception E)
+            catch (Exception exception)
             {
-                _logger.LogError(E, "Stopping KING Connector failed");
+                _logger.LogError(exception, "Stopping KING Connector failed");
             }
         }
 
