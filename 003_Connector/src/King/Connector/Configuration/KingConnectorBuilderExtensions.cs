@@ -25,13 +25,13 @@ public static class KingConnectorBuilderExtensions
     /// </summary>
     public static string? PathToConfig()
     {
-        var configFilethisFilePath = System.Environment.GetEnvironmentVariable(LocalConfigFileEnvironmentVariableName);
+        var configFilePath = System.Environment.GetEnvironmentVariable(LocalConfigFileEnvironmentVariableName);
 
-        if (!string.IsNullOrWhiteSpace(configFilethisFilePath))
+        if (!string.IsNullOrWhiteSpace(configFilePath))
         {
-            configFilethisFilePath = System.Environment.ExpandEnvironmentVariables(configFilethisFilePath);
+            configFilePath = System.Environment.ExpandEnvironmentVariables(configFilePath);
         }
-        return configFilethisFilePath;
+        return configFilePath;
 
     }
 
@@ -93,15 +93,15 @@ public static class KingConnectorBuilderExtensions
 
     private static void AddMachineConfigFile(this IConfigurationBuilder configBuilder)
     {
-        string configFileThisFilePath = PathToConfig();
-        string configFileFileName = Path.GetFileName(configFileThisFilePath);
+        string configFilePath = PathToConfig();
+        string configFileName = Path.GetFileName(configFilePath);
 
-        if (!string.IsNullOrWhiteSpace(configFileThisFilePath))
+        if (!string.IsNullOrWhiteSpace(configFilePath))
         {
             // The provider is rooted at the file's folder, so the expanded path must be absolute.
             // A missing file is ignored and changes are not reloaded.
-            var fileProvider = new PhysicalFileProvider(System.IO.Path.GetDirectoryName(configFileThisFilePath));
-            configBuilder.AddJsonFile(fileProvider, configFileFileName, optional: true, reloadOnChange: false);
+            var fileProvider = new PhysicalFileProvider(System.IO.Path.GetDirectoryName(configFilePath));
+            configBuilder.AddJsonFile(fileProvider, configFileName, optional: true, reloadOnChange: false);
         }
     }
 
@@ -109,8 +109,8 @@ public static class KingConnectorBuilderExtensions
 
     private static void TranslateKeysFromMachineConfigFile(this IConfigurationBuilder configBuilder)
     {
-        string USER_HOME_CONFIG_FILEPATH = PathToConfig();
-        string machineConfigFileName = Path.GetFileName(USER_HOME_CONFIG_FILEPATH);
+        string configFilePath = PathToConfig();
+        string machineConfigFileName = Path.GetFileName(configFilePath);
 
         // The machine file is matched by file name only, compared case-sensitively. A root built
         // here only for this lookup is disposed at the end, so its appsettings watchers stop.

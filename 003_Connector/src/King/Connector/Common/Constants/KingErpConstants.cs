@@ -9,7 +9,7 @@ namespace King.Connector.Common.Constants
             /// <summary>
             /// One KingAdminCode instance for QSysteem, shared across the whole process.
             /// </summary>
-            public static King.Gateway.CloudIntegration.Domain.KingAdminCode QSysteem = new King.Gateway.CloudIntegration.Domain.KingAdminCode("QSysteem");
+            public static KingAdminCode QSysteem = new KingAdminCode("QSysteem");
         }
     }
 }

@@ -60,6 +60,6 @@ public static class SqlAnywhereTypeResolver
     /// <summary>
     /// Any type not in the table yields typeof(object) instead of throwing.
     /// </summary>
-    public static System.Type GetClrType(SADbType SADbType) =>
-         _clrTypes.TryGetValue(SADbType, out var type) ? type : typeof(object);
+    public static System.Type GetClrType(SADbType dbType) =>
+         _clrTypes.TryGetValue(dbType, out var type) ? type : typeof(object);
 }

@@ -53,15 +53,15 @@ public static class LoggingBuilderExtensions
 
         // Log to a file, depending on our config.
 
-        string logDirectory = King.Connector.Common.FileSytem.ConnectorAgentWellKnownDirectoryExtensions.GetDirectory(King.Connector.Common.FileSytem.ConnectorWellKnownDirectory.Diag);
+        string logDirectory = ConnectorAgentWellKnownDirectoryExtensions.GetDirectory(ConnectorWellKnownDirectory.Diag);
         // The diag folder is created even when file logging is off. CreateDirectory also creates
         // missing parent folders.
         if (!Directory.Exists(logDirectory))
         {
-            var di = Directory.CreateDirectory(logDirectory);
+            Directory.CreateDirectory(logDirectory);
         }
         // Parsed case-insensitively. A missing or unrecognised value falls back to hourly rolling.
-        if (!System.Enum.TryParse(configuration.GetValue<string>("LogFileInterval", nameof(RollingInterval.Hour)), true, out RollingInterval logRollingInterval))
+        if (!Enum.TryParse(configuration.GetValue<string>("LogFileInterval", nameof(RollingInterval.Hour)), true, out RollingInterval logRollingInterval))
         {
             logRollingInterval = RollingInterval.Hour;
         }
@@ -74,10 +74,10 @@ public static class LoggingBuilderExtensions
         var retentionInDays = configuration.GetValue<int>("LogFileRetentionInDays", 14);
         // File logging is on only if ProxyLogOutput lists "file" in any case, e.g.
         // "EventLog|File". The built-in default lists no file entry.
-        var logFileLogLocation = configuration.GetValue<string>("ProxyLogOutput", "")!
+        var logToFile = configuration.GetValue<string>("ProxyLogOutput", "")!
             .ToLower().Split('|')
             .Contains("file");
-        if (logFileLogLocation)
+        if (logToFile)
         {
             var logFile = Environment.ExpandEnvironmentVariables(configuration.GetValue<string>("LogFile", ""));
             // Only the file name gets the prefix: LogFile C:\logs\proxy.log with fileLogName svc
@@ -96,7 +96,7 @@ public static class LoggingBuilderExtensions
                     testfs = File.Create(logDirectoryTest, 1, FileOptions.DeleteOnClose);
                     validLogDirectory = true;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     validLogDirectory = false;
                 }
