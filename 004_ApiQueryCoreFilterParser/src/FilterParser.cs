@@ -60,8 +60,7 @@ namespace ApiQuery.Core.FilterParser
         {
             if (!(factor is ParenthesisExpression))
             {
-                IExpression expr = new ParenthesisExpression(factor);
-                return expr;
+                return new ParenthesisExpression(factor);
             }
             return factor;
         }

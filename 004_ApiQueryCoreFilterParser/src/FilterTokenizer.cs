@@ -58,9 +58,7 @@ public class FilterTokenizer : Tokenizer<FilterToken>
     {
         // Builds the whole token list up front, so the lazy iterator finishes before the tokenizer
         // returns.
-        var result = Tokenize(span).ToList();
-
-        return result;
+        return Tokenize(span).ToList();
     }
 
     protected override IEnumerable<Result<FilterToken>> Tokenize(TextSpan input)
@@ -99,12 +97,11 @@ public class FilterTokenizer : Tokenizer<FilterToken>
             {
                 // Parses the longest decimal at this position, for example "-12.5", and leaves the
                 // remainder after it.
-                var integer = Numerics.Decimal(next.Location);
-                if (integer.HasValue)
+                var number = Numerics.Decimal(next.Location);
+                if (number.HasValue)
                 {
-                    var t = Result.Value(FilterToken.Number, next.Location, integer.Remainder);
-                    yield return t;
-                    next = integer.Remainder.ConsumeChar();
+                    yield return Result.Value(FilterToken.Number, next.Location, number.Remainder);
+                    next = number.Remainder.ConsumeChar();
                 }
                 else
                 {
