@@ -87,16 +87,16 @@ namespace King.Gateway.CloudContracts
 
 		public static string CheckNumOfResultSets(JObject jObject)
 		{
-			var jOsType = jObject["__TAIL"];
-			var jExpectedNumberOfSetNames = jOsType["numofsetnames"];
-			var jExpectedNumberOfSets = jOsType["numofsets"];
+			var jTail = jObject["__TAIL"];
+			var jExpectedNumberOfSetNames = jTail["numofsetnames"];
+			var jExpectedNumberOfSets = jTail["numofsets"];
 
-			int expectednumberOfSetNames = jExpectedNumberOfSetNames.ToObject<int>();
-			int expectednumerofsets = jExpectedNumberOfSets.ToObject<int>();
+			int expectedNumberOfSetNames = jExpectedNumberOfSetNames.ToObject<int>();
+			int expectedNumberOfSets = jExpectedNumberOfSets.ToObject<int>();
 
-			if (expectednumerofsets != expectednumberOfSetNames)
+			if (expectedNumberOfSets != expectedNumberOfSetNames)
 			{
-				return $"Unexpected number of resultsets, expected {expectednumberOfSetNames}, found {expectednumerofsets}";
+				return $"Unexpected number of resultsets, expected {expectedNumberOfSetNames}, found {expectedNumberOfSets}";
 			}
 
 			return null;
