@@ -171,7 +171,7 @@ namespace ApiQuery.Core.FilterParser
         /// Booleans are tried before identifiers; this relies on the tokenizer producing True and
         /// False tokens for those words rather than Identifier tokens.
         /// </summary>
-        private static readonly TokenListParser<FilterToken, IExpression> ValueValue =
+        private static readonly TokenListParser<FilterToken, IExpression> ConstantOrIdentifier =
             Parse.OneOf(BooleanConstant, NumericConstant, TextualConstant, Identifier).Named("constant or identifier");
 
 
@@ -230,7 +230,7 @@ namespace ApiQuery.Core.FilterParser
         #region Conditions
         private static readonly TokenListParser<FilterToken, IExpression> Condition_old = Parse.Chain(
             Equal.Or(NotEqual).Or(LessThan).Or(LessThanOrEqual).Or(GreaterThan).Or(GreaterThanOrEqual).Or(Contains),
-            ValueValue,
+            ConstantOrIdentifier,
             MakeBinary)
             .Named("condition");
 
@@ -239,9 +239,9 @@ namespace ApiQuery.Core.FilterParser
         /// after the first comparison and the rest must match a higher rule or fail at AtEnd. The
         /// operator parsers are single tokens, so alternative order does not matter here.
         /// </summary>
-        private static readonly TokenListParser<FilterToken, IExpression> Condition = ValueValue.Then(w =>
+        private static readonly TokenListParser<FilterToken, IExpression> Condition = ConstantOrIdentifier.Then(lhs =>
                                                                                      Equal.Or(NotEqual).Or(LessThan).Or(LessThanOrEqual).Or(GreaterThan).Or(GreaterThanOrEqual).Or(Contains)
-                                                                                     .Then(v => ValueValue.Select(a => MakeBinary(v, w, a)))
+                                                                                     .Then(op => ConstantOrIdentifier.Select(rhs => MakeBinary(op, lhs, rhs)))
                                                                                       )
                                                                                       .Named("condition");
 
